@@ -13,6 +13,7 @@ namespace GALREVAN.OPACModules.LibraryImageWithTitle.Tests
         [TestMethod]
         [DataRow("{\"CollectionCodes\":\" Maps \"}", "8,7,5,4,2,1")]
         [DataRow("{}", "10,9,8,7,6,5,4,3")]
+        [DataRow("{\"CollectionCodes\":\" Maps;;photos,\"}", "9,8,7,6,5,4,3,2")]
         public async Task ShowsTheOldestEightRecordsOfTheCollections(string moduleConfig, string expectedIds)
         {
             // Higher ids are older; 10 is in no collection, 11 of another type.

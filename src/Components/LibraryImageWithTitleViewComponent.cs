@@ -10,7 +10,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Weikio.PluginFramework.Abstractions;
-using LinqKit;
 using System.Collections.Generic;
 using GALREVAN.Framework.Common;
 
@@ -57,14 +56,15 @@ namespace GALREVAN.OPACModules.LibraryImageWithTitle.Components
         }
 
         /// <summary>
-        /// Each code is trimmed and lower-cased under the AllCategories key; no codes give an empty
-        /// filter.
+        /// The codes are trimmed, lower-cased and joined by commas under one AllCategories key; no
+        /// codes give an empty filter.
         /// </summary>
         private Dictionary<string, string> BuildFieldFilters(IEnumerable<string> collectionCodes)
         {
             Dictionary<string, string> result = new();
 
-            collectionCodes.ForEach(x => result.Add("AllCategories", x.Trim().ToLower()));
+            if (collectionCodes.Any())
+                result.Add("AllCategories", string.Join(",", collectionCodes.Select(x => x.Trim().ToLower())));
 
             return result;
         }
