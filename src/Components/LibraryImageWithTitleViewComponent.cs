@@ -31,7 +31,7 @@ namespace GALREVAN.OPACModules.LibraryImageWithTitle.Components
             var applicationId = GetApplicationId();
             // Only the first page of eight records of type filenet-record is fetched, sorted
             // ascending by creation date, so the oldest come first.
-            var collections = (await _searchService.FilterAsync(applicationId, new FileSearchQueryModel
+            var records = (await _searchService.FilterAsync(applicationId, new FileSearchQueryModel
             {
                 CurrentPage = 1,
                 PageSize = 8,
@@ -41,7 +41,7 @@ namespace GALREVAN.OPACModules.LibraryImageWithTitle.Components
                 Sort = "+CreateOnDate",
             })).Content ?? new List<LibraryFilenetRecordSearchDocument>();
 
-            foreach (var item in collections)
+            foreach (var item in records)
             {
                 // Record links are built here because the view uses RecordUrl for each item's
                 // link.
@@ -50,7 +50,7 @@ namespace GALREVAN.OPACModules.LibraryImageWithTitle.Components
             // Copies the base module settings into the derived model before the records are
             // attached.
             var modelView = AutoMapperUtils.AutoMap<ModuleViewModel, ImageWithTitleViewModel>(viewModel);
-            modelView.FilenetRecords = collections.ToList();
+            modelView.FilenetRecords = records.ToList();
             var view = GetViewPath(viewModel, "LibraryImageWithTitle", "LibraryImageWithTitle.cshtml");
             return View(view, modelView);
         }
